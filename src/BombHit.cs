@@ -1,0 +1,111 @@
+using UnityEngine;
+
+[System.Serializable]
+public class BombHit : MonoBehaviour
+{
+	int score;
+	
+	public Texture2D background;
+	
+	public GUIStyle textStyle;
+	
+	public GUIStyle blackStyle;
+	
+	public int lastLevelScore;
+	
+	public GUIStyle restartStyle;
+	
+	public GUIStyle retryStyle;
+	
+	public GUIStyle quitStyle;
+	
+	public GUIStyle newgameStyle;
+	
+	int thighScore;
+	
+	int buttonHeight;
+	
+	int buttonWidth;
+	
+	int target;
+	
+	public virtual void Start()
+	{
+		// The score banked at the end of the last cleared level; retry restores it so points from
+		// the failed attempt are dropped.
+		lastLevelScore = PlayerPrefs.GetInt("LevelEndScore", 0);
+		score = PlayerPrefs.GetInt("Score", 0);
+		thighScore = PlayerPrefs.GetInt("HighScore", 0);
+		target = PlayerPrefs.GetInt("Target", 0);
+		// Buttons scale with screen height at a fixed aspect ratio; at 720 pixels high a button is
+		// 60 by 212.
+		buttonHeight = (Screen.height / 12);
+		buttonWidth = (int)(((float)buttonHeight * 3.54f));
+	}
+	
+	public virtual void OnGUI()
+	{
+		GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height), background);
+		GUI.BeginGroup(new Rect((float)((Screen.width / 2) - (buttonWidth / 2)), (Screen.height / 5.5f) + 40, (float)buttonWidth, (Screen.height - (Screen.height / 5.5f))));
+		GUI.Label(new Rect((float)0, (float)0, (float)buttonWidth, (float)40), "繁荣 !!!", blackStyle);
+		GUI.Label(new Rect((float)0, (float)3, (float)buttonWidth, (float)40), "繁荣 !!!", textStyle);
+		GUI.Label(new Rect((float)0, (float)40, (float)buttonWidth, (float)40), "得分了 "+score, blackStyle);
+		GUI.Label(new Rect((float)0, (float)43, (float)buttonWidth, (float)40), "得分了 "+score, textStyle);
+		// level stays 0 unless retry was pressed this frame, and 0 is a multiple of any interval.
+		int level = 0;
+		if (GUI.Button(new Rect((float)0, (float)100, (float)buttonWidth, (float)buttonHeight), string.Empty, retryStyle))
+		{
+			PlayerPrefs.SetInt("Score", lastLevelScore);
+			level = PlayerPrefs.GetInt("Level", 1);
+			if (level >= this.shieldLevel)
+			{
+				PlayerPrefs.SetInt("isShield", 1);
+			}
+			
+		}
+		
+		if (level >= this.bombLevel)
+		{
+			PlayerPrefs.SetInt("isBomb", 1);
+		}
+		
+		// A bonusLevelInterval of zero throws DivideByZeroException here on every GUI pass.
+		if (level % this.bonusLevelInterval == 0)
+		{
+			PlayerPrefs.SetInt("isBonus", 1);
+			Application.LoadLevel("Main");
+		}
+		
+		if (GUI.Button(new Rect((float)0, (float)(buttonHeight + 115), (float)buttonWidth, (float)buttonHeight), string.Empty, newgameStyle))
+		{
+			// New game wipes all preferences but carries the high score over.
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetInt("HighScore", thighScore);
+			Application.LoadLevel("Startup");
+		}
+		
+		if (GUI.Button(new Rect((float)0, (float)((2 * buttonHeight) + 130), (float)buttonWidth, (float)buttonHeight), string.Empty, quitStyle))
+		{
+			// Quit keeps only level, level end score, high score and target so the game can resume
+			// at the same level; the time limit is read but not written back.
+			int level1 = PlayerPrefs.GetInt("Level", 1);
+			int levelEndScore = PlayerPrefs.GetInt("LevelEndScore", 0);
+			int timeLimit = PlayerPrefs.GetInt("TimeLimit", 0);
+			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetInt("Level", level1);
+			PlayerPrefs.SetInt("LevelEndScore", levelEndScore);
+			PlayerPrefs.SetInt("HighScore", thighScore);
+			PlayerPrefs.SetInt("Target", target);
+			Application.Quit();
+		}
+		
+		GUI.EndGroup();
+	}
+	
+	public int shieldLevel;
+	
+	public int bombLevel;
+	
+	public int bonusLevelInterval;
+	
+}

@@ -1,0 +1,190 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Levels : MonoBehaviour
+{
+	public Texture2D StageClearBG;
+	
+	public Texture2D StageFailedBG;
+	
+	public GUIStyle textStyle;
+	
+	public GUIStyle blackStyle;
+	
+	public GUIStyle restartStyle;
+	
+	public GUIStyle retryStyle;
+	
+	public GUIStyle nextStyle;
+	
+	public GUIStyle quitStyle;
+	
+	public GUISkin myskin;
+	
+	int level;
+	
+	int score;
+	
+	int lastLevelScore;
+	
+	public int shieldLevel;
+	
+	public int bombLevel;
+	
+	public int bonusLevelInterval;
+	
+	/// <summary>
+	/// Growth term for the target: going from level 1 to 2 with a stored target of 10 gives 2 * (10
+	/// + 2 * 5) = 40.
+	/// </summary>
+	int incFactor = 5;
+	
+	int thighScore;
+	
+	int buttonHeight;
+	
+	int buttonWidth;
+	
+	/// <summary>
+	/// Static so the target survives scene loads; it is only reloaded from preferences on level 1.
+	/// </summary>
+	[System.NonSerialized]
+	public static int target;
+	
+	int iScore;
+	
+	int timer;
+	
+	bool clear;
+	
+	float fScore;
+	
+	public virtual void Start()
+	{
+		score = PlayerPrefs.GetInt("Score");
+		lastLevelScore = PlayerPrefs.GetInt("LevelEndScore");
+		level = PlayerPrefs.GetInt("Level");
+		if (level == 1)
+		{
+			target = PlayerPrefs.GetInt("Target");
+		}
+		
+		// Strictly above the target clears the level; equalling it fails.
+		if (score > target)
+		{
+			clear = true;
+			// Banking the score here lets a later retry restart from this level's end score.
+			PlayerPrefs.SetInt("LevelEndScore", score);
+			int highScore = PlayerPrefs.GetInt("HighScore", 0);
+			if (score > highScore)
+			{
+				PlayerPrefs.SetInt("HighScore", score);
+			}
+			
+			++(level);
+			// Uses the incremented level, so the new target is for the level about to be played.
+			target = (int)level * (PlayerPrefs.GetInt("Target") + (int)level * this.incFactor);
+			PlayerPrefs.SetInt("Target", target);
+		}
+		
+		if (level >= this.shieldLevel)
+		{
+			PlayerPrefs.SetInt("isShield", 1);
+		}
+		
+		if (level >= this.bombLevel)
+		{
+			PlayerPrefs.SetInt("isBomb", 1);
+		}
+		
+		// Must run after the increment so the flag marks the upcoming level as a bonus stage.
+		if (level % this.bonusLevelInterval == 0)
+		{
+			PlayerPrefs.SetInt("isBonus", 1);
+		}
+		
+		thighScore = PlayerPrefs.GetInt("HighScore", 0);
+		buttonHeight = (Screen.height / 12);
+		buttonWidth = (int)(((float)buttonHeight * 3.54f));
+	}
+	
+	public virtual void OnGUI()
+	{
+		if (clear)
+		{
+			GUI.DrawTexture(new Rect((float)(Screen.width * 0), (float)(Screen.height * 0), (float)(Screen.width * 1), (float)(Screen.height * 1)), StageClearBG);
+			// Counts the displayed score up by 3 per GUI call and clamps at the final score; OnGUI
+			// can run several times per frame, so speed depends on event count.
+			if (!(fScore >= score))
+			{
+				fScore += 3;
+				if (!(fScore <= score))
+				{
+					fScore = score;
+				}
+				
+				iScore = Mathf.FloorToInt(fScore);
+			}
+			
+			GUI.Label(new Rect((float)((float)Screen.width * 0.32f), (float)((float)Screen.height * 0.3f), (float)((float)Screen.width * 0.3f), (float)((float)Screen.height * 0.2f)), "你的分数 : "+iScore, myskin.customStyles[5]);
+			GUI.Label(new Rect((float)((float)Screen.width * 0.32f), (float)((float)Screen.height * 0.35f), (float)((float)Screen.width * 0.3f), (float)((float)Screen.height * 0.2f)), "高分 : "+PlayerPrefs.GetInt("HighScore", 0), myskin.customStyles[5]);
+			// The level above 0 check guards the zero remainder that level 0 would give.
+			if (level > 0 && level % bonusLevelInterval == 0)
+			{
+				GUI.Label(new Rect((float)((float)Screen.width * 0.36f), (float)((float)Screen.height * 0.4f), (float)((float)Screen.width * 0.3f), (float)((float)Screen.height * 0.2f)), "红利阶段", myskin.customStyles[5]);
+			}
+			else
+			{
+				GUI.Label(new Rect((float)((float)Screen.width * 0.32f), (float)((float)Screen.height * 0.4f), (float)((float)Screen.width * 0.3f), (float)((float)Screen.height * 0.2f)), "下一个目标 : "+target, myskin.customStyles[5]);
+			}
+			
+			if (GUI.Button(new Rect((float)((float)Screen.width * 0.3f), (float)((float)Screen.height * 0.59f), (float)((float)Screen.width * 0.4f), (float)((float)Screen.height * 0.08f)), " ", myskin.customStyles[4]))
+			{
+				PlayerPrefs.SetInt("Level", level);
+				PlayerPrefs.SetInt("Target", target);
+				Menu.fromMainMenu = false;
+				Application.LoadLevel("main");
+			}
+			
+			if (GUI.Button(new Rect((float)((float)Screen.width * 0.25f), (float)((float)Screen.height * 0.78f), (float)((float)Screen.width * 0.54f), (float)((float)Screen.height * 0.08f)), " ", myskin.customStyles[4]))
+			{
+				PlayerPrefs.DeleteAll();
+				Application.LoadLevel("MainMenuChecking");
+				PlayerPrefs.SetInt("HighScore", thighScore);
+			}
+			
+		}
+		else
+		{
+			GUI.DrawTexture(new Rect((float)(Screen.width * 0), (float)(Screen.height * 0), (float)(Screen.width * 1), (float)(Screen.height * 1)), StageFailedBG);
+			GUI.Label(new Rect((float)((float)Screen.width * 0.4f), (float)((float)Screen.height * 0.3f), (float)((float)Screen.width * 0.2f), (float)((float)Screen.height * 0.1f)), "得分了: "+score, myskin.customStyles[5]);
+			if (GUI.Button(new Rect((float)((float)Screen.width * 0.27f), (float)((float)Screen.height * 0.6f), (float)((float)Screen.width * 0.46f), (float)((float)Screen.height * 0.1f)), " ", myskin.customStyles[4]))
+			{
+				// On level 1 there is no banked level score, so retry starts from 0.
+				if (PlayerPrefs.GetInt("Level") == 1)
+				{
+					PlayerPrefs.SetInt("Score", 0);
+				}
+				else
+				{
+					PlayerPrefs.SetInt("Score", lastLevelScore);
+				}
+				
+				Application.LoadLevel("Main");
+			}
+			
+			if (GUI.Button(new Rect((float)((float)Screen.width * 0.258f), (float)((float)Screen.height * 0.78f), (float)((float)Screen.width * 0.62f), (float)((float)Screen.height * 0.1f)), " ", myskin.customStyles[4]))
+			{
+				// The timer setting survives the wipe along with the high score.
+				timer = PlayerPrefs.GetInt("Timer");
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetInt("Timer", timer);
+				PlayerPrefs.SetInt("HighScore", thighScore);
+				Application.LoadLevel(0);
+			}
+			
+		}
+		
+	}
+	
+}
