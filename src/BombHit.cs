@@ -51,7 +51,6 @@ public class BombHit : MonoBehaviour
 		GUI.Label(new Rect((float)0, (float)3, (float)buttonWidth, (float)40), "繁荣 !!!", textStyle);
 		GUI.Label(new Rect((float)0, (float)40, (float)buttonWidth, (float)40), "得分了 "+score, blackStyle);
 		GUI.Label(new Rect((float)0, (float)43, (float)buttonWidth, (float)40), "得分了 "+score, textStyle);
-		// level stays 0 unless retry was pressed this frame, and 0 is a multiple of any interval.
 		int level = 0;
 		if (GUI.Button(new Rect((float)0, (float)100, (float)buttonWidth, (float)buttonHeight), string.Empty, retryStyle))
 		{
@@ -62,17 +61,17 @@ public class BombHit : MonoBehaviour
 				PlayerPrefs.SetInt("isShield", 1);
 			}
 			
-		}
-		
-		if (level >= this.bombLevel)
-		{
-			PlayerPrefs.SetInt("isBomb", 1);
-		}
-		
-		// A bonusLevelInterval of zero throws DivideByZeroException here on every GUI pass.
-		if (level % this.bonusLevelInterval == 0)
-		{
-			PlayerPrefs.SetInt("isBonus", 1);
+			if (level >= this.bombLevel)
+			{
+				PlayerPrefs.SetInt("isBomb", 1);
+			}
+			
+			// A bonusLevelInterval of zero throws DivideByZeroException here when Retry is pressed.
+			if (level % this.bonusLevelInterval == 0)
+			{
+				PlayerPrefs.SetInt("isBonus", 1);
+			}
+			
 			Application.LoadLevel("Main");
 		}
 		
