@@ -116,7 +116,7 @@ namespace UnityEngine
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += seconds;
-			foreach (Behaviour b in Behaviours().Where(b => !b.started).ToList())
+			foreach (Behaviour b in All<Behaviour>().Where(b => !b.started))
 			{
 				b.started = true;
 				Call(b, "Start");
@@ -131,7 +131,7 @@ namespace UnityEngine
 			{
 				if (type == EventType.Repaint) draws.Clear();
 				Event.current = new Event { type = type };
-				foreach (Behaviour b in Behaviours().Where(b => b.started).ToList())
+				foreach (Behaviour b in All<Behaviour>().Where(b => b.started))
 				{
 					GUI.offset = new Vector2();
 					GUI.groups.Clear();
@@ -148,12 +148,12 @@ namespace UnityEngine
 			objects.RemoveAll(o => o.destroyed);
 		}
 
-		static IEnumerable<Behaviour> Behaviours() => objects.Where(o => o != null).SelectMany(o => o.components).OfType<Behaviour>();
+		// The components of a type on the scene's live objects.
+		internal static List<T> All<T>() => objects.Where(o => o != null).SelectMany(o => o.components).OfType<T>().ToList();
 
 		static void Each(string message)
 		{
-			foreach (Behaviour b in Behaviours().Where(b => b.started).ToList())
-				if (b != null) Call(b, message);
+			foreach (Behaviour b in All<Behaviour>().Where(b => b.started)) Call(b, message);
 		}
 
 		// Calls a message by name on a behaviour, public or private; a method that returns IEnumerator
@@ -192,7 +192,6 @@ namespace UnityEngine
 			routines.Add(r);
 		}
 
-		internal static List<Collider> Colliders() => objects.Where(o => o != null).SelectMany(o => o.components).OfType<Collider>().ToList();
 	}
 
 	public enum KeyCode { Escape }
@@ -250,8 +249,8 @@ namespace UnityEngine
 		// trigger (or of a trigger rigidbody with a collider) sends OnTriggerEnter to both objects.
 		internal static void Step()
 		{
-			List<Collider> colliders = Host.Colliders();
-			foreach (Rigidbody body in Host.objects.Where(o => o != null).SelectMany(o => o.components).OfType<Rigidbody>())
+			List<Collider> colliders = Host.All<Collider>();
+			foreach (Rigidbody body in Host.All<Rigidbody>())
 				body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
 			foreach (Collider a in colliders.Where(c => c.rigidbody != null))
 				foreach (Collider b in colliders)
@@ -279,7 +278,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			float nearest = maxDistance;
-			foreach (Collider c in Host.Colliders())
+			foreach (Collider c in Host.All<Collider>())
 			{
 				float enter = 0, exit = nearest;
 				for (int i = 0; i < 3 && enter <= exit; i++)

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -122,16 +123,7 @@ namespace UnityEngine
 	{
 		public float nearClipPlane;
 
-		public static Camera main
-		{
-			get
-			{
-				foreach (GameObject o in Host.objects)
-					if (o != null && o.GetComponent(typeof(Camera)) is Camera camera) return camera;
-				return null;
-			}
-		}
-
+		public static Camera main => Host.All<Camera>().FirstOrDefault();
 		public static Camera mainCamera => main;
 
 		// The offset of a screen pixel from the view axis, at a depth of 1.
