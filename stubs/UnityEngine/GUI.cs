@@ -83,7 +83,7 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text, GUIStyle style) => Record("label", text, position);
 
-		public static void Label(Rect position, GUIContent content, GUIStyle style) => Record("label", content.text, position);
+		public static void Label(Rect position, GUIContent content, GUIStyle style) => Label(position, content.text, style);
 
 		public static void Box(Rect position, string text, GUIStyle style) => Record("box", text, position);
 
@@ -93,11 +93,7 @@ namespace UnityEngine
 			return Clicked(position);
 		}
 
-		public static bool Button(Rect position, Texture image, GUIStyle style)
-		{
-			Record("button", image?.name, position);
-			return Clicked(position);
-		}
+		public static bool Button(Rect position, Texture image, GUIStyle style) => Button(position, image?.name, style);
 
 		public static int SelectionGrid(Rect position, int selected, GUIContent[] contents, int xCount, GUIStyle style)
 		{
