@@ -41,7 +41,8 @@ public class Bomb : MonoBehaviour
 	{
 		Camera.mainCamera.SendMessage("BombHit");
 		UnityEngine.Object.Instantiate(bombAnimation, transform.position, Quaternion.identity);
-		this.audio.PlayOneShot(exploisionSound);
+		if (Menu.SoundCheck == true)
+			this.audio.PlayOneShot(exploisionSound);
 		UnityEngine.Object.Destroy(other.gameObject);
 	}
 	

@@ -46,7 +46,7 @@ public class Levels : MonoBehaviour
 	int buttonWidth;
 	
 	/// <summary>
-	/// Static so the target survives scene loads; it is only reloaded from preferences on level 1.
+	/// Static so the target survives scene loads; Start reloads it from preferences.
 	/// </summary>
 	[System.NonSerialized]
 	public static int target;
@@ -64,10 +64,7 @@ public class Levels : MonoBehaviour
 		score = PlayerPrefs.GetInt("Score");
 		lastLevelScore = PlayerPrefs.GetInt("LevelEndScore");
 		level = PlayerPrefs.GetInt("Level");
-		if (level == 1)
-		{
-			target = PlayerPrefs.GetInt("Target");
-		}
+		target = PlayerPrefs.GetInt("Target");
 		
 		// Strictly above the target clears the level; equalling it fails.
 		if (score > target)

@@ -17,7 +17,7 @@ public bool SettingCheck = false;
 public bool SoundButton = false;
 public static bool SoundCheck = true;
 public static int listEntrySelected;
-public static int defaultEntryNumber = 1;
+public static int defaultEntryNumber = 0;
 private bool showList = false;
 private int listEntry = 1;
 private GUIContent[] list;
@@ -34,6 +34,7 @@ public static bool fromMainMenu = false;
 /// </summary>
 void Start(){
 	fromMainMenu = false;
+	SoundButton = !SoundCheck;
 }
 
 void Update(){
@@ -119,10 +120,12 @@ public void List (Rect position, bool expandList, int listEntry, GUIContent defa
 			
 			GUI.Box(listPos, string.Empty, boxStyle);
  
+			GUI.changed = false;
 			listEntrySelected = GUI.SelectionGrid(listPos, listEntrySelected, listToUse, 1,mylist);
 			listEntry = listEntrySelected;
 			int value = listEntry;
 
+			if (GUI.changed)
 			switch (value) 
 				{
 				// Choosing 60, 90 or 120 seconds also resets the score and sets Level to 1 only if

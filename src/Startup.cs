@@ -29,7 +29,7 @@ public class Startup : MonoBehaviour {
 
 	public GUIContent[] listColours;
 	public int dropdownListHash = "DropdownList".GetHashCode();
-	public static int defaultEntryNumber = 1;
+	public static int defaultEntryNumber = 0;
 	
 	void Start()
 	{
@@ -128,7 +128,7 @@ public class Startup : MonoBehaviour {
 						PlayerPrefs.SetInt("Score",levelEndScore);
 						Application.LoadLevel("Main");
 					}
-					if(GUI.Button(new Rect(0,buttonHeight+0,buttonWidth,buttonHeight),"",startgameStyle))
+					if(GUI.Button(new Rect(0,buttonHeight+95,buttonWidth,buttonHeight),"",startgameStyle))
 					{
 					  	// Recomputes the target from the chosen timer before saving, then copies
 					  	// Timer into TimeLimit for the game scene.
@@ -138,9 +138,9 @@ public class Startup : MonoBehaviour {
 						PlayerPrefs.SetInt("LevelEndScore",0);
 						PlayerPrefs.SetInt("Target",PlayerPrefs.GetInt("Target")); 
 						PlayerPrefs.SetInt("TimeLimit",PlayerPrefs.GetInt("Timer"));
-						PlayerPrefs.GetInt("isBomb",0);
-						PlayerPrefs.GetInt("isShield",0);
-						PlayerPrefs.GetInt("isBonus",0);
+						PlayerPrefs.SetInt("isBomb",0);
+						PlayerPrefs.SetInt("isShield",0);
+						PlayerPrefs.SetInt("isBonus",0);
 	    				Application.LoadLevel("Main");
 					}
 				}
@@ -154,9 +154,9 @@ public class Startup : MonoBehaviour {
 				PlayerPrefs.SetInt("LevelEndScore",0);
 				PlayerPrefs.SetInt("Target",PlayerPrefs.GetInt("Target"));
 				PlayerPrefs.SetInt("TimeLimit",PlayerPrefs.GetInt("Timer"));
-				PlayerPrefs.GetInt("isBomb",0);
-				PlayerPrefs.GetInt("isShield",0);
-				PlayerPrefs.GetInt("isBonus",0);
+				PlayerPrefs.SetInt("isBomb",0);
+				PlayerPrefs.SetInt("isShield",0);
+				PlayerPrefs.SetInt("isBonus",0);
 			    Application.LoadLevel("Main");
 			}
 		}
@@ -218,11 +218,13 @@ public class Startup : MonoBehaviour {
 			
 			GUI.Box(listPos, string.Empty, boxStyle);
  
+			GUI.changed = false;
 			listEntrySelected = GUI.SelectionGrid(listPos, listEntrySelected, listToUse, 1,listStyle);
 			listEntry = listEntrySelected;
 			int value = listEntry;
 			// Index 0 is the "Select Timer" label, yet it still sets a 50 second timer with target
 			// 50.
+			if (GUI.changed)
 			switch (value) 
 				{
 				case 0:

@@ -310,7 +310,7 @@ public class b : MonoBehaviour
 		}
 		else
 		{
-			targetText = (PlayerPrefs.GetInt("isBonus", 0) == 0) ? ("目标 : " + Levels.target) : "Bonus Stage";
+			targetText = (PlayerPrefs.GetInt("isBonus", 0) == 0) ? ("目标 : " + PlayerPrefs.GetInt("Target")) : "Bonus Stage";
 		}
 		
 		GUI.DrawTexture(new Rect((float)(Screen.width * 0), Screen.height * 0.94f, Screen.width * 0.305f, Screen.height * 0.06f), BlackBoard);

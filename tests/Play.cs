@@ -18,7 +18,7 @@ public abstract class Play
 		Menu.SoundCheck = true;
 		Menu.fromMainMenu = false;
 		Menu.listEntrySelected = Startup.listEntrySelected = Levels.target = 0;
-		Menu.defaultEntryNumber = Startup.defaultEntryNumber = 1;
+		Menu.defaultEntryNumber = Startup.defaultEntryNumber = 0;
 		string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 		Scenes.Start(file);
 		foreach ((string key, int value) in prefs) PlayerPrefs.SetInt(key, value);

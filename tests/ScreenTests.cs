@@ -53,7 +53,12 @@ public class ScreenTests : Play
 		Run("click 640 468");
 		Assert.Equal(("Main", 0), (Host.scene, Pref("Score")));
 
-		Begin("Levels", ("Level", 2), ("Score", 0), ("LevelEndScore", 20));
+		// A game started anew on level 2 keeps its saved target.
+		Begin("Main", ("Level", 2), ("Score", 30), ("Target", 200), ("LevelEndScore", 20));
+		Assert.True(Drawn("目标 : 200"));
+		Application.LoadLevel("Levels");
+		Host.Frame();
+		Assert.True(Drawn("StageFailedBG"));
 		Run("click 640 468");
 		Assert.Equal(("Main", 20), (Host.scene, Pref("Score")));
 

@@ -63,6 +63,8 @@ namespace UnityEngine
 	public static class GUI
 	{
 		internal static Vector2 offset;
+		// Set when a click answers a button or the grid.
+		public static bool changed;
 		internal static readonly Stack<Vector2> groups = new Stack<Vector2>();
 
 		static void Record(string kind, string text, Rect rect)
@@ -76,6 +78,7 @@ namespace UnityEngine
 		{
 			if (Event.current.type != EventType.MouseUp || !rect.Contains(Event.current.mousePosition)) return false;
 			Event.current.type = EventType.Used;
+			changed = true;
 			return true;
 		}
 

@@ -134,6 +134,7 @@ namespace UnityEngine
 				foreach (Behaviour b in All<Behaviour>().Where(b => b.started))
 				{
 					GUI.offset = new Vector2();
+					GUI.changed = false;
 					GUI.groups.Clear();
 					Call(b, "OnGUI");
 				}
