@@ -84,7 +84,7 @@ public static class Scenes
 		Add<PlayerDestroy>(end);
 		camera.AddComponent<Camera>().nearClipPlane = 0.01f;
 		camera.AddComponent<AudioSource>();
-		b game = Add<b>(camera);
+		GameController game = Add<GameController>(camera);
 		game.maxBottle = 7;
 		game.Bottels = Art<Texture2D>("Bottels", 3);
 		game.BrokenBottels = Art<Texture2D>("BrokenBottels", 3);

@@ -43,7 +43,7 @@ public abstract class Play
 
 	protected static List<GameObject> Balls => Host.objects.Where(o => o.name == "Player3(Clone)").ToList();
 
-	protected static b Game => (b)Find("Main Camera").GetComponent(typeof(b));
+	protected static GameController Game => (GameController)Find("Main Camera").GetComponent(typeof(GameController));
 
 	protected static string Texture(int bottle) => Game.BottlePlane[bottle].renderer.material.mainTexture.name;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public class b : MonoBehaviour
+public class GameController : MonoBehaviour
 {
 	public Texture2D[] Bottels;
 	public Texture2D[] BrokenBottels;
@@ -67,7 +67,7 @@ public class b : MonoBehaviour
 	public Material[] BrokenBottelsAnimation;
 	
 	
-	public b()
+	public GameController()
 	{
 		laser_origin = new Vector3((float)0, (float)0, (float)3);
 	}
