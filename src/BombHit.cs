@@ -87,11 +87,11 @@ public class BombHit : MonoBehaviour
 		{
 			// Quit keeps only level, level end score, high score and target so the game can resume
 			// at the same level; the time limit is read but not written back.
-			int level1 = PlayerPrefs.GetInt("Level", 1);
+			int savedLevel = PlayerPrefs.GetInt("Level", 1);
 			int levelEndScore = PlayerPrefs.GetInt("LevelEndScore", 0);
 			int timeLimit = PlayerPrefs.GetInt("TimeLimit", 0);
 			PlayerPrefs.DeleteAll();
-			PlayerPrefs.SetInt("Level", level1);
+			PlayerPrefs.SetInt("Level", savedLevel);
 			PlayerPrefs.SetInt("LevelEndScore", levelEndScore);
 			PlayerPrefs.SetInt("HighScore", thighScore);
 			PlayerPrefs.SetInt("Target", target);

@@ -510,11 +510,11 @@ public class GameController : MonoBehaviour
 		// While HitCount equals exactly 5, any spawned shield is destroyed every frame.
 		if ((HitCount == 5) && (!isBonus))
 		{
-			GameObject shield2 = GameObject.Find("Shield(Clone)");
+			GameObject spawnedShield = GameObject.Find("Shield(Clone)");
 			
-			if (shield2 != null)
+			if (spawnedShield != null)
 			{
-				Destroy(shield2);
+				Destroy(spawnedShield);
 			}
 		}
 		

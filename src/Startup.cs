@@ -74,11 +74,11 @@ public class Startup : MonoBehaviour {
 		GUI.Label(new Rect(0,0,buttonWidth,40), "Stage 1",blackStyle);
 		GUI.Label(new Rect(0,3,buttonWidth,40), "Stage 1",textStyle);
 
-		int tar = PlayerPrefs.GetInt("Timer");
+		int timer = PlayerPrefs.GetInt("Timer");
 
 		// The displayed target is derived from the timer, using the same timer-to-target pairs as
 		// set_target.
-		switch(tar)	{
+		switch(timer)	{
 		case 50:
 			GUI.Label(new Rect(0,40,buttonWidth,40), "Target : 50",blackStyle);
 			GUI.Label(new Rect(0,43,buttonWidth,40), "Target : 50",textStyle);
