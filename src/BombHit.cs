@@ -40,19 +40,19 @@ public class BombHit : MonoBehaviour
 		// Buttons scale with screen height at a fixed aspect ratio; at 720 pixels high a button is
 		// 60 by 212.
 		buttonHeight = (Screen.height / 12);
-		buttonWidth = (int)(((float)buttonHeight * 3.54f));
+		buttonWidth = (int)(buttonHeight * 3.54f);
 	}
 	
 	public virtual void OnGUI()
 	{
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height), background);
-		GUI.BeginGroup(new Rect((float)((Screen.width / 2) - (buttonWidth / 2)), (Screen.height / 5.5f) + 40, (float)buttonWidth, (Screen.height - (Screen.height / 5.5f))));
-		GUI.Label(new Rect((float)0, (float)0, (float)buttonWidth, (float)40), "繁荣 !!!", blackStyle);
-		GUI.Label(new Rect((float)0, (float)3, (float)buttonWidth, (float)40), "繁荣 !!!", textStyle);
-		GUI.Label(new Rect((float)0, (float)40, (float)buttonWidth, (float)40), "得分了 "+score, blackStyle);
-		GUI.Label(new Rect((float)0, (float)43, (float)buttonWidth, (float)40), "得分了 "+score, textStyle);
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), background);
+		GUI.BeginGroup(new Rect((Screen.width / 2) - (buttonWidth / 2), (Screen.height / 5.5f) + 40, buttonWidth, (Screen.height - (Screen.height / 5.5f))));
+		GUI.Label(new Rect(0, 0, buttonWidth, 40), "繁荣 !!!", blackStyle);
+		GUI.Label(new Rect(0, 3, buttonWidth, 40), "繁荣 !!!", textStyle);
+		GUI.Label(new Rect(0, 40, buttonWidth, 40), "得分了 "+score, blackStyle);
+		GUI.Label(new Rect(0, 43, buttonWidth, 40), "得分了 "+score, textStyle);
 		int level = 0;
-		if (GUI.Button(new Rect((float)0, (float)100, (float)buttonWidth, (float)buttonHeight), string.Empty, retryStyle))
+		if (GUI.Button(new Rect(0, 100, buttonWidth, buttonHeight), string.Empty, retryStyle))
 		{
 			PlayerPrefs.SetInt("Score", lastLevelScore);
 			level = PlayerPrefs.GetInt("Level", 1);
@@ -75,7 +75,7 @@ public class BombHit : MonoBehaviour
 			Application.LoadLevel("Main");
 		}
 		
-		if (GUI.Button(new Rect((float)0, (float)(buttonHeight + 115), (float)buttonWidth, (float)buttonHeight), string.Empty, newgameStyle))
+		if (GUI.Button(new Rect(0, buttonHeight + 115, buttonWidth, buttonHeight), string.Empty, newgameStyle))
 		{
 			// New game wipes all preferences but carries the high score over.
 			PlayerPrefs.DeleteAll();
@@ -83,7 +83,7 @@ public class BombHit : MonoBehaviour
 			Application.LoadLevel("Startup");
 		}
 		
-		if (GUI.Button(new Rect((float)0, (float)((2 * buttonHeight) + 130), (float)buttonWidth, (float)buttonHeight), string.Empty, quitStyle))
+		if (GUI.Button(new Rect(0, (2 * buttonHeight) + 130, buttonWidth, buttonHeight), string.Empty, quitStyle))
 		{
 			// Quit keeps only level, level end score, high score and target so the game can resume
 			// at the same level; the time limit is read but not written back.

@@ -69,7 +69,7 @@ public class GameController : MonoBehaviour
 	
 	public GameController()
 	{
-		laser_origin = new Vector3((float)0, (float)0, (float)3);
+		laser_origin = new Vector3(0, 0, 3);
 	}
 	
 	public virtual void Awake()
@@ -251,7 +251,7 @@ public class GameController : MonoBehaviour
 		// Setting istimeup first stops throws and pickup spawns during the one-second delay before
 		// the scene switch.
 		istimeup = true;
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		Application.LoadLevel("BombHit");
 	}
 	
@@ -278,22 +278,22 @@ public class GameController : MonoBehaviour
 		PlayerPrefs.SetFloat("pausetime", Time.realtimeSinceStartup);
 		pauseTime = Time.realtimeSinceStartup;
 		// With timeScale at 0, physics and WaitForSeconds stop, but Update and OnGUI keep running.
-		Time.timeScale = (float)0;
+		Time.timeScale = 0;
 	}
 	
 	public virtual void resumeGame()
 	{
 		endTime = endTime + Time.realtimeSinceStartup - PlayerPrefs.GetFloat("pausetime");
 		ispause = false;
-		Time.timeScale = (float)1;
+		Time.timeScale = 1;
 	}
 	
 	public virtual void OnGUI()
 	{
-		GUI.DrawTexture(new Rect((float)(Screen.width * 0), (float)80, Screen.width * 0.295f, Screen.height * 0.06f), BlackBoard);
+		GUI.DrawTexture(new Rect(Screen.width * 0, 80, Screen.width * 0.295f, Screen.height * 0.06f), BlackBoard);
 		// The same label is drawn twice with two styles in one rect to layer the look.
-		GUI.Label(new Rect((float)10, (float)90, (float)150, (float)30), "得分了: " + PlayerPrefs.GetInt("Score"), leftblackStyle);
-		GUI.Label(new Rect((float)10, (float)90, (float)150, (float)30), "得分了: " + PlayerPrefs.GetInt("Score"), leftblueStyle);
+		GUI.Label(new Rect(10, 90, 150, 30), "得分了: " + PlayerPrefs.GetInt("Score"), leftblackStyle);
+		GUI.Label(new Rect(10, 90, 150, 30), "得分了: " + PlayerPrefs.GetInt("Score"), leftblueStyle);
 		
 		// The shown score climbs by 0.1 per OnGUI call toward the saved score, not per frame.
 		if (fScore < PlayerPrefs.GetInt("Score", 0))
@@ -313,14 +313,14 @@ public class GameController : MonoBehaviour
 			targetText = (PlayerPrefs.GetInt("isBonus", 0) == 0) ? ("目标 : " + PlayerPrefs.GetInt("Target")) : "Bonus Stage";
 		}
 		
-		GUI.DrawTexture(new Rect((float)(Screen.width * 0), Screen.height * 0.94f, Screen.width * 0.305f, Screen.height * 0.06f), BlackBoard);
+		GUI.DrawTexture(new Rect(Screen.width * 0, Screen.height * 0.94f, Screen.width * 0.305f, Screen.height * 0.06f), BlackBoard);
 		// The two target labels are 3 pixels apart, so the black one shows as an offset under the
 		// blue one.
-		GUI.Label(new Rect((float)10, (float)(Screen.height - 35), (float)150, (float)30), targetText, leftblackStyle);
-		GUI.Label(new Rect((float)10, (float)(Screen.height - 38), (float)150, (float)30), targetText, leftblueStyle);
+		GUI.Label(new Rect(10, Screen.height - 35, 150, 30), targetText, leftblackStyle);
+		GUI.Label(new Rect(10, Screen.height - 38, 150, 30), targetText, leftblueStyle);
 		GUI.DrawTexture(new Rect(Screen.width * 0.75f, Screen.height * 0.94f, Screen.width * 0.25f, Screen.height * 0.06f), BlackBoard);
-		GUI.Label(new Rect((float)(Screen.width - 120), (float)(Screen.height - 35), (float)150, (float)30), "水平 : " + PlayerPrefs.GetInt("Level", 1).ToString(), rightblackStyle);
-		GUI.Label(new Rect((float)(Screen.width - 120), (float)(Screen.height - 38), (float)150, (float)30), "水平 : " + PlayerPrefs.GetInt("Level", 1).ToString(), rightblueStyle);
+		GUI.Label(new Rect(Screen.width - 120, Screen.height - 35, 150, 30), "水平 : " + PlayerPrefs.GetInt("Level", 1).ToString(), rightblackStyle);
+		GUI.Label(new Rect(Screen.width - 120, Screen.height - 38, 150, 30), "水平 : " + PlayerPrefs.GetInt("Level", 1).ToString(), rightblueStyle);
 		
 		// timeLeft is floored, so it only goes below 0 once timer passes -0.0. That gives 0 for a
 		// full second before time up. The istimeup check makes timeUP run only once.
@@ -332,14 +332,14 @@ public class GameController : MonoBehaviour
 		else
 		{
 			int showTime = (timeLeft <= 0) ? 0 : timeLeft;
-			GUI.DrawTexture(new Rect(Screen.width * 0.75f, (float)80, Screen.width * 0.25f, Screen.height * 0.06f), BlackBoard);
-			GUI.Label(new Rect((float)(Screen.width - 120), (float)90, (float)200, (float)30), "计时器: " + showTime.ToString(), rightblackStyle);
-			GUI.Label(new Rect((float)(Screen.width - 120), (float)90, (float)200, (float)30), "计时器: " + showTime.ToString(), rightblueStyle);
+			GUI.DrawTexture(new Rect(Screen.width * 0.75f, 80, Screen.width * 0.25f, Screen.height * 0.06f), BlackBoard);
+			GUI.Label(new Rect(Screen.width - 120, 90, 200, 30), "计时器: " + showTime.ToString(), rightblackStyle);
+			GUI.Label(new Rect(Screen.width - 120, 90, 200, 30), "计时器: " + showTime.ToString(), rightblueStyle);
 		}
 		
 		if (ispause)
 		{
-			GUI.DrawTexture(new Rect((float)(Screen.width * 0), (float)(Screen.height * 0), (float)(Screen.width * 1), (float)(Screen.height * 1)), PasueBG);
+			GUI.DrawTexture(new Rect(Screen.width * 0, Screen.height * 0, Screen.width * 1, Screen.height * 1), PasueBG);
 			
 			// Restart sets level 1, resets target and score, and restores timeScale before
 			// loading. Otherwise the next scene would start frozen.
@@ -376,7 +376,7 @@ public class GameController : MonoBehaviour
 				PlayerPrefs.SetInt("Score", 0);
 				ispause = false;
 				Menu.fromMainMenu = false;
-				Time.timeScale = (float)1;
+				Time.timeScale = 1;
 				Application.LoadLevel("Main");
 			}
 			
@@ -387,7 +387,7 @@ public class GameController : MonoBehaviour
 				ispause = false;
 				Menu.fromMainMenu = false;
 				PlayerPrefs.SetInt("Score", 0);
-				Time.timeScale = (float)1;
+				Time.timeScale = 1;
 				Application.LoadLevel("MainMenuChecking");
 			}
 			
@@ -402,16 +402,16 @@ public class GameController : MonoBehaviour
 	{
 		int randomBottle = Random.Range(0, maxBottle);
 		Vector3 position = BottlePlane[randomBottle].transform.position;
-		Instantiate(shield, position, Quaternion.Euler((float)0, (float)180, (float)180));
+		Instantiate(shield, position, Quaternion.Euler(0, 180, 180));
 	}
 	
 	public virtual void CreateBomb()
 	{
 		int randomBottle = Random.Range(0, maxBottle);
 		Vector3 position = BottlePlane[randomBottle].transform.position;
-		position.y = position.y - (float)1;
-		position.z = position.z - (float)0.5f;
-		Instantiate(bombObj, position, Quaternion.Euler((float)90, (float)180, (float)0));
+		position.y = position.y - 1;
+		position.z = position.z - 0.5f;
+		Instantiate(bombObj, position, Quaternion.Euler(90, 180, 0));
 	}
 	
 	public virtual IEnumerator GotHit(int pos)
@@ -426,7 +426,7 @@ public class GameController : MonoBehaviour
 		// rising, and the full-row refill in Update is skipped there.
 		if (isBonus)
 		{
-			yield return new WaitForSeconds((float)0.5f);
+			yield return new WaitForSeconds(0.5f);
 			
 			BootlePattern[pos] = Random.Range(0, Bottels.Length);
 			BootleHits[pos] = false;
@@ -552,7 +552,7 @@ public class GameController : MonoBehaviour
 		ray.direction = direction;
 		
 		// The debug ray is drawn only for aim directions within ±0.6 in x.
-		if ((ray.direction.x > (float)-0.6f) && (ray.direction.x < (float)0.6f))
+		if ((ray.direction.x > -0.6f) && (ray.direction.x < 0.6f))
 		{
 			laser_origin = GameObject.Find("SpwanPoint").transform.position;
 			Debug.DrawRay(laser_origin, ray.direction * 10, Color.red);
@@ -578,7 +578,7 @@ public class GameController : MonoBehaviour
 		}
 		
 		// The refill waits one second so the star effect plays over the broken row.
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		
 		for (int i = 0; i < maxBottle; i++)
 		{
@@ -608,7 +608,7 @@ public class GameController : MonoBehaviour
 			v.x = -v.x;
 			print(v.x);
 			CurrentPlayer.rigidbody.AddForce(v * 50, ForceMode.Impulse);
-			CurrentPlayer.rigidbody.AddTorque((float)10000, (float)0, (float)0);
+			CurrentPlayer.rigidbody.AddTorque(10000, 0, 0);
 			// This only flags a new ball. The spawn happens in LateUpdate, after this frame's
 			// throw has been applied.
 			CreatePlayer();

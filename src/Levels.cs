@@ -80,7 +80,7 @@ public class Levels : MonoBehaviour
 			
 			++(level);
 			// Uses the incremented level, so the new target is for the level about to be played.
-			target = (int)level * (PlayerPrefs.GetInt("Target") + (int)level * this.incFactor);
+			target = level * (PlayerPrefs.GetInt("Target") + level * this.incFactor);
 			PlayerPrefs.SetInt("Target", target);
 		}
 		
@@ -102,14 +102,14 @@ public class Levels : MonoBehaviour
 		
 		thighScore = PlayerPrefs.GetInt("HighScore", 0);
 		buttonHeight = (Screen.height / 12);
-		buttonWidth = (int)(((float)buttonHeight * 3.54f));
+		buttonWidth = (int)(buttonHeight * 3.54f);
 	}
 	
 	public virtual void OnGUI()
 	{
 		if (clear)
 		{
-			GUI.DrawTexture(new Rect((float)(Screen.width * 0), (float)(Screen.height * 0), (float)(Screen.width * 1), (float)(Screen.height * 1)), StageClearBG);
+			GUI.DrawTexture(new Rect(Screen.width * 0, Screen.height * 0, Screen.width * 1, Screen.height * 1), StageClearBG);
 			// Counts the displayed score up by 3 per GUI call and clamps at the final score; OnGUI
 			// can run several times per frame, so speed depends on event count.
 			if (!(fScore >= score))
@@ -123,19 +123,19 @@ public class Levels : MonoBehaviour
 				iScore = Mathf.FloorToInt(fScore);
 			}
 			
-			GUI.Label(new Rect((float)((float)Screen.width * 0.32f), (float)((float)Screen.height * 0.3f), (float)((float)Screen.width * 0.3f), (float)((float)Screen.height * 0.2f)), "你的分数 : "+iScore, myskin.customStyles[5]);
-			GUI.Label(new Rect((float)((float)Screen.width * 0.32f), (float)((float)Screen.height * 0.35f), (float)((float)Screen.width * 0.3f), (float)((float)Screen.height * 0.2f)), "高分 : "+PlayerPrefs.GetInt("HighScore", 0), myskin.customStyles[5]);
+			GUI.Label(new Rect(Screen.width * 0.32f, Screen.height * 0.3f, Screen.width * 0.3f, Screen.height * 0.2f), "你的分数 : "+iScore, myskin.customStyles[5]);
+			GUI.Label(new Rect(Screen.width * 0.32f, Screen.height * 0.35f, Screen.width * 0.3f, Screen.height * 0.2f), "高分 : "+PlayerPrefs.GetInt("HighScore", 0), myskin.customStyles[5]);
 			// The level above 0 check guards the zero remainder that level 0 would give.
 			if (level > 0 && level % bonusLevelInterval == 0)
 			{
-				GUI.Label(new Rect((float)((float)Screen.width * 0.36f), (float)((float)Screen.height * 0.4f), (float)((float)Screen.width * 0.3f), (float)((float)Screen.height * 0.2f)), "红利阶段", myskin.customStyles[5]);
+				GUI.Label(new Rect(Screen.width * 0.36f, Screen.height * 0.4f, Screen.width * 0.3f, Screen.height * 0.2f), "红利阶段", myskin.customStyles[5]);
 			}
 			else
 			{
-				GUI.Label(new Rect((float)((float)Screen.width * 0.32f), (float)((float)Screen.height * 0.4f), (float)((float)Screen.width * 0.3f), (float)((float)Screen.height * 0.2f)), "下一个目标 : "+target, myskin.customStyles[5]);
+				GUI.Label(new Rect(Screen.width * 0.32f, Screen.height * 0.4f, Screen.width * 0.3f, Screen.height * 0.2f), "下一个目标 : "+target, myskin.customStyles[5]);
 			}
 			
-			if (GUI.Button(new Rect((float)((float)Screen.width * 0.3f), (float)((float)Screen.height * 0.59f), (float)((float)Screen.width * 0.4f), (float)((float)Screen.height * 0.08f)), " ", myskin.customStyles[4]))
+			if (GUI.Button(new Rect(Screen.width * 0.3f, Screen.height * 0.59f, Screen.width * 0.4f, Screen.height * 0.08f), " ", myskin.customStyles[4]))
 			{
 				PlayerPrefs.SetInt("Level", level);
 				PlayerPrefs.SetInt("Target", target);
@@ -143,7 +143,7 @@ public class Levels : MonoBehaviour
 				Application.LoadLevel("main");
 			}
 			
-			if (GUI.Button(new Rect((float)((float)Screen.width * 0.25f), (float)((float)Screen.height * 0.78f), (float)((float)Screen.width * 0.54f), (float)((float)Screen.height * 0.08f)), " ", myskin.customStyles[4]))
+			if (GUI.Button(new Rect(Screen.width * 0.25f, Screen.height * 0.78f, Screen.width * 0.54f, Screen.height * 0.08f), " ", myskin.customStyles[4]))
 			{
 				PlayerPrefs.DeleteAll();
 				Application.LoadLevel("MainMenuChecking");
@@ -153,9 +153,9 @@ public class Levels : MonoBehaviour
 		}
 		else
 		{
-			GUI.DrawTexture(new Rect((float)(Screen.width * 0), (float)(Screen.height * 0), (float)(Screen.width * 1), (float)(Screen.height * 1)), StageFailedBG);
-			GUI.Label(new Rect((float)((float)Screen.width * 0.4f), (float)((float)Screen.height * 0.3f), (float)((float)Screen.width * 0.2f), (float)((float)Screen.height * 0.1f)), "得分了: "+score, myskin.customStyles[5]);
-			if (GUI.Button(new Rect((float)((float)Screen.width * 0.27f), (float)((float)Screen.height * 0.6f), (float)((float)Screen.width * 0.46f), (float)((float)Screen.height * 0.1f)), " ", myskin.customStyles[4]))
+			GUI.DrawTexture(new Rect(Screen.width * 0, Screen.height * 0, Screen.width * 1, Screen.height * 1), StageFailedBG);
+			GUI.Label(new Rect(Screen.width * 0.4f, Screen.height * 0.3f, Screen.width * 0.2f, Screen.height * 0.1f), "得分了: "+score, myskin.customStyles[5]);
+			if (GUI.Button(new Rect(Screen.width * 0.27f, Screen.height * 0.6f, Screen.width * 0.46f, Screen.height * 0.1f), " ", myskin.customStyles[4]))
 			{
 				// On level 1 there is no banked level score, so retry starts from 0.
 				if (PlayerPrefs.GetInt("Level") == 1)
@@ -170,7 +170,7 @@ public class Levels : MonoBehaviour
 				Application.LoadLevel("Main");
 			}
 			
-			if (GUI.Button(new Rect((float)((float)Screen.width * 0.258f), (float)((float)Screen.height * 0.78f), (float)((float)Screen.width * 0.62f), (float)((float)Screen.height * 0.1f)), " ", myskin.customStyles[4]))
+			if (GUI.Button(new Rect(Screen.width * 0.258f, Screen.height * 0.78f, Screen.width * 0.62f, Screen.height * 0.1f), " ", myskin.customStyles[4]))
 			{
 				// The timer setting survives the wipe along with the high score.
 				timer = PlayerPrefs.GetInt("Timer");
