@@ -86,10 +86,9 @@ public class BombHit : MonoBehaviour
 		if (GUI.Button(new Rect(0, (2 * buttonHeight) + 130, buttonWidth, buttonHeight), string.Empty, quitStyle))
 		{
 			// Quit keeps only level, level end score, high score and target so the game can resume
-			// at the same level; the time limit is read but not written back.
+			// at the same level; the time limit is not kept.
 			int savedLevel = PlayerPrefs.GetInt("Level", 1);
 			int levelEndScore = PlayerPrefs.GetInt("LevelEndScore", 0);
-			int timeLimit = PlayerPrefs.GetInt("TimeLimit", 0);
 			PlayerPrefs.DeleteAll();
 			PlayerPrefs.SetInt("Level", savedLevel);
 			PlayerPrefs.SetInt("LevelEndScore", levelEndScore);

@@ -257,9 +257,7 @@ public class GameController : MonoBehaviour
 	
 	public virtual void timeUP()
 	{
-		bool SoundON = true;
-		
-		if (Menu.SoundCheck == SoundON)
+		if (Menu.SoundCheck == true)
 		{
 			audio.PlayOneShot(timeAudio);
 		}
@@ -534,8 +532,6 @@ public class GameController : MonoBehaviour
 		}
 		
 		touchEnd = Input.mousePosition;
-		p1 = new Vector3();
-		p2 = new Vector3();
 		touchStart.z = Camera.main.nearClipPlane - 0.1f;
 		touchEnd.z = Camera.main.nearClipPlane - 0.08f;
 		p1 = Camera.main.ScreenToWorldPoint(touchStart);
@@ -570,9 +566,7 @@ public class GameController : MonoBehaviour
 	{
 		// Stars spawn at BottlePlane[2], so at least three planes are required.
 		Instantiate(stars, BottlePlane[2].transform.position, Quaternion.identity);
-		bool SoundON = true;
-		
-		if (Menu.SoundCheck == SoundON)
+		if (Menu.SoundCheck == true)
 		{
 			audio.PlayOneShot(starSound);
 		}
@@ -594,12 +588,10 @@ public class GameController : MonoBehaviour
 		if (touched)
 		{
 			touched = false;
-			Vector3 p1 = new Vector3();
-			Vector3 p2 = new Vector3();
 			touchStart.z = Camera.main.nearClipPlane - 0.1f;
 			touchEnd.z = Camera.main.nearClipPlane - 0.08f;
-			p1 = Camera.main.ScreenToWorldPoint(touchStart);
-			p2 = Camera.main.ScreenToWorldPoint(touchEnd);
+			Vector3 p1 = Camera.main.ScreenToWorldPoint(touchStart);
+			Vector3 p2 = Camera.main.ScreenToWorldPoint(touchEnd);
 			Vector3 v = p2 - p1;
 			// The throw has no vertical part, a fixed forward z of 0.2 and a mirrored x. Scaled by
 			// 50, this gives a forward impulse of 10.

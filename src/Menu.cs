@@ -42,7 +42,6 @@ void Update(){
 	SettingCheck = false;
 }
 void OnGUI(){
-	bool toggle = true;
 
 	// Every rectangle is a fraction of the screen size, so the layout scales with resolution.
 	GUI.DrawTexture(new Rect(Screen.width * 0, Screen.height * 0,Screen.width * 1,Screen.height * 1),MainMenuBG);
@@ -59,7 +58,7 @@ void OnGUI(){
 					// The selected entry indexes listColours, so listEntrySelected must stay
 					// within its length; it is static and shared across scenes.
 					List(new Rect(Screen.width * 0.2f, Screen.height * 0.66f,Screen.width * 0.6f, Screen.height * 0.07f), showList, listEntry, new GUIContent(listColours[listEntrySelected].text), listColours, listStyle, listStyle, listStyle );
-					if(SoundButton == toggle){
+					if(SoundButton == true){
 					if(GUI.Button(new Rect(Screen.width * 0.4f, Screen.height * 0.36f,Screen.width * 0.2f, Screen.height * 0.2f),SoundImgOn,myskin.customStyles[4]))
 	            	SoundButton = false;
 					SoundCheck = false;
@@ -97,7 +96,6 @@ void OnGUI(){
 
 public void List (Rect position, bool expandList, int listEntry, GUIContent defaultListEntry, GUIContent[] listToUse, GUIStyle buttonStyle, GUIStyle boxStyle, GUIStyle mylist) {
 		int controlID = GUIUtility.GetControlID(dropdownListHash, FocusType.Passive);
-		bool close = false;
  
 		// A mouse-down inside the header toggles the list; taking hotControl keeps other controls
 		// from also handling the click.
@@ -123,10 +121,9 @@ public void List (Rect position, bool expandList, int listEntry, GUIContent defa
 			GUI.changed = false;
 			listEntrySelected = GUI.SelectionGrid(listPos, listEntrySelected, listToUse, 1,mylist);
 			listEntry = listEntrySelected;
-			int value = listEntry;
 
 			if (GUI.changed)
-			switch (value) 
+			switch (listEntry) 
 				{
 				// Choosing 60, 90 or 120 seconds also resets the score and sets Level to 1 only if
 				// it is unset or 0; the 150 entry leaves both untouched.

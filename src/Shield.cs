@@ -16,7 +16,6 @@ public class Shield : MonoBehaviour {
 	}
 		
 		public void OnTriggerEnter(Collider other){
-			bool toggle = true;
 		
 		Vector3 velocity = other.rigidbody.velocity;
 		// Reversing only z sends the object back along its approach axis while keeping its
@@ -24,7 +23,7 @@ public class Shield : MonoBehaviour {
 		velocity.z = velocity.z * -1;
 		other.rigidbody.velocity = velocity;
 		// Sound follows the setting stored in the static Menu.SoundCheck.
-		if(Menu.SoundCheck == toggle)
+		if(Menu.SoundCheck == true)
 			audio.PlayOneShot(reflectSound);	
 		}
 		public void Main() {

@@ -198,7 +198,6 @@ public class Startup : MonoBehaviour {
 
 	public void List (Rect position, bool expandList, int listEntry, GUIContent defaultListEntry, GUIContent[] listToUse, GUIStyle buttonStyle, GUIStyle boxStyle, GUIStyle listStyle ) {
 		int controlID = GUIUtility.GetControlID(dropdownListHash, FocusType.Passive);
-		bool close = false;
  
 		if (Event.current.GetTypeForControl(controlID) == EventType.MouseDown && position.Contains(Event.current.mousePosition)) {
 			GUIUtility.hotControl = controlID;
@@ -221,11 +220,10 @@ public class Startup : MonoBehaviour {
 			GUI.changed = false;
 			listEntrySelected = GUI.SelectionGrid(listPos, listEntrySelected, listToUse, 1,listStyle);
 			listEntry = listEntrySelected;
-			int value = listEntry;
 			// Index 0 is the "Select Timer" label, yet it still sets a 50 second timer with target
 			// 50.
 			if (GUI.changed)
-			switch (value) 
+			switch (listEntry) 
 				{
 				case 0:
 				PlayerPrefs.SetInt("Timer", 50);
