@@ -78,7 +78,7 @@ public class Levels : MonoBehaviour
 				PlayerPrefs.SetInt("HighScore", score);
 			}
 			
-			++(level);
+			++level;
 			// Uses the incremented level, so the new target is for the level about to be played.
 			target = level * (PlayerPrefs.GetInt("Target") + level * this.incFactor);
 			PlayerPrefs.SetInt("Target", target);
